@@ -1,0 +1,141 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using GarriVel.GraphicsAmplifier.UpgradeService.Properties;
+using CommonTools.Classes;
+using Process = System.Diagnostics.Process;
+
+namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
+{
+    /// <summary>
+    /// Provides signature and handles to retrieve and mpdify UpdateController information, methods and properties to Update Process
+    /// </summary>
+    public class ApplicationUpdateController : UpdateController
+    {
+        #region Properties
+
+        /// <summary>
+        /// Checks updates constantly if true, otherwise check updates periodically
+        /// </summary>
+        public bool AlwaysCheckUpdates
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Whether Update View window is visible
+        /// </summary>
+        public bool IsViewVisible
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Whether Update options/configuration window is visible
+        /// </summary>
+        public bool IsOptionsVisible
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Retrieve automatic update process
+        /// </summary>
+        public UpgradeProcess AutoUpdateProcess
+        {
+            get;
+            private set;
+        }
+
+        private readonly string destPath = Path.GetTempPath();
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Auto Update controller constructor
+        /// </summary>
+        public ApplicationUpdateController()
+        {
+            AutoUpdateProcess = NewAutoUpdateProcess();
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Set current UI culture to UpdateView good multilanguage display
+        /// </summary>
+        public void SetupCulture()
+        {
+            Thread.CurrentThread.CurrentUICulture = UICulture.Current;
+        }
+
+        /// <summary>
+        /// Retrieve instance of automatic process for checking new versions
+        /// </summary>
+        /// <returns></returns>
+        public UpgradeProcess NewAutoUpdateProcess()
+        {
+            var applicationUpdateInfos = ObjectFactory.FindAvailableApplicationUpdateInfos(); ;
+            var result = ObjectFactory.NewAutoUpgradeProcess(applicationUpdateInfos, destPath, AlwaysCheckUpdates, IsViewVisible, IsOptionsVisible);            
+            return result;
+        }
+
+        /// <summary>
+        /// Whether available update exists and accepted by user
+        /// </summary>
+        /// <returns></returns>
+        public bool IsAvailableUpdate()
+        {
+            var result = (AutoUpdateProcess.AlwaysCheckUpdates
+                 || AutoUpdateProcess.IsTimeToCheckNewVersion) && AutoUpdateProcess.ExistsNewVersion;
+            return result;
+        }
+
+        /// <summary>
+        /// Whether available update exists and was accepted by user
+        /// </summary>
+        /// <returns></returns>
+        public bool IsAvailableAcceptedAutomaticUpdate()
+        {
+            AutoUpdateProcess.Execute();
+            string downloadedFile = AutoUpdateProcess.DownloadedFile;
+            if (UpdateWasDownloaded(downloadedFile))
+            {
+                LaunchUpdate(downloadedFile);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Launch downloaded file
+        /// </summary>
+        /// <param name="downloadedFile"></param>
+        public void LaunchUpdate(string downloadedFile)
+        {
+            var info = new ProcessStartInfo(downloadedFile) {
+                CreateNoWindow = false,
+                WindowStyle = ProcessWindowStyle.Minimized
+            };
+            System.Diagnostics.Process.Start(info);
+        }
+
+        /// <summary>
+        /// Whether update was downloaded and exists in the path
+        /// </summary>
+        /// <param name="downloadedFile"></param>
+        /// <returns></returns>
+        public bool UpdateWasDownloaded(string downloadedFile)
+        {
+            var result = !String.IsNullOrEmpty(downloadedFile) && File.Exists(downloadedFile);
+            return result;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace GarriVel.GraphicsAmplifier.UpgradeService
+{
+    public interface UpdateVersionCheckView
+    {
+        void ShowView();
+        void UpdateView(UpdateVersionServiceStatus status);
+    }
+}

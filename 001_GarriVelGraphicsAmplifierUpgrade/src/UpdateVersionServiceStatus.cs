@@ -1,0 +1,9 @@
+namespace GarriVel.GraphicsAmplifier.UpgradeService
+{
+    public enum UpdateVersionServiceStatus
+    {
+        NewVersionFound,
+        LatestVersionPresent,
+        VersionCheckFailed
+    }
+}

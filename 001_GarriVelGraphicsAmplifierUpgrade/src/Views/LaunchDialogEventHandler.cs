@@ -1,0 +1,7 @@
+namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
+{
+    /// <summary>
+    /// LaunchDialogEventHandler
+    /// </summary>
+    public delegate void LaunchDialogEventHandler();
+}

@@ -1,0 +1,7 @@
+namespace GarriVel.GraphicsAmplifier.UpgradeService
+{
+    public interface WebClientWrapper
+    {
+        bool DownloadFile(string httpAddress, string destinationFileName);
+    }
+}
