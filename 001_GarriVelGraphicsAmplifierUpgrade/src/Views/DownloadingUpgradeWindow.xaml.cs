@@ -75,7 +75,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
         {
             InitializeComponent();
 
-            buttonCancel.Content = Resources.Cancel;
+            buttonCancel.Content = Properties.Resources.Cancel;
 
             DownloadedFile = string.Empty;
         }
@@ -89,7 +89,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
         /// </summary>
         public void Start()
         {
-            currentactionlab.Content = Resources.Downloading;
+            currentactionlab.Content = Properties.Resources.Downloading;
             ShowDialog();
         }
 
@@ -126,7 +126,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
                 (s, args) =>
                 {
                     downloadprogressbar.Value = 0;
-                    currentactionlab.Content = WasDownloaded ? Resources.DownloadComplete : Resources.DownloadTerminated;
+                    currentactionlab.Content = WasDownloaded ? Properties.Resources.DownloadComplete : Properties.Resources.DownloadTerminated;
                     downloadingStop();
                 };
 
@@ -180,7 +180,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
 
         void buttonCancelClick(object sender, RoutedEventArgs e)
         {
-            if (MsgBox.Show(string.Empty, Resources.CancellingDowload, MsgBoxIcon.QUESTION, MsgBoxButtons.YesNo, MsgBoxDefaultButton.Button2) != MsgBoxResult.Yes)
+            if (MsgBox.Show(string.Empty, Properties.Resources.CancellingDowload, MsgBoxIcon.QUESTION, MsgBoxButtons.YesNo, MsgBoxDefaultButton.Button2) != MsgBoxResult.Yes)
                 return;
 
             stopAllWorkerThreads();

@@ -113,13 +113,13 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
     private void initialize()
     {
       InitializeComponent();
-      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Resources.OneDay, 1));
-      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Resources.OneWeek, 7));
-      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Resources.TwoWeeks, 14));
-      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Resources.OneMonth, defaultDaysToNotify));
-      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Resources.TwoMonths, 2 * defaultDaysToNotify));
-      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Resources.SixMonths, 6 * defaultDaysToNotify));
-      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Resources.OneYear, 365));
+      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Properties.Resources.OneDay, 1));
+      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Properties.Resources.OneWeek, 7));
+      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Properties.Resources.TwoWeeks, 14));
+      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Properties.Resources.OneMonth, defaultDaysToNotify));
+      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Properties.Resources.TwoMonths, 2 * defaultDaysToNotify));
+      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Properties.Resources.SixMonths, 6 * defaultDaysToNotify));
+      comboBoxTimeBetweenUpgrades.Items.Add(new PairCaptionValue(Properties.Resources.OneYear, 365));
 
       IDaysToNotifyUpdatesReader daysToNotifyUpdates = new CommandCenterUpdateTimeFrame();
       NotifyAgainIn = daysToNotifyUpdates.GetNotificationDays();

@@ -45,11 +45,11 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
             switch(status)
             {
                 case UpdateVersionServiceStatus.LatestVersionPresent:
-                    textStatus.Text = Resources.NoUpdatesFound;
+                    textStatus.Text = Properties.Resources.NoUpdatesFound;
 					buttonClose.IsEnabled = true;
 					break;
 				case UpdateVersionServiceStatus.VersionCheckFailed:
-                    textStatus.Text = Resources.CheckingUpdateFailed;
+                    textStatus.Text = Properties.Resources.CheckingUpdateFailed;
 					buttonClose.IsEnabled = true;
 					break;
 				case UpdateVersionServiceStatus.NewVersionFound:

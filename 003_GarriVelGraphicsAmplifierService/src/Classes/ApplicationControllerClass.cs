@@ -12,6 +12,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
     using GarriVel.GraphicsAmplifier.Domain.Classes.Helpers;
     using GarriVel.GraphicsAmplifier.ServiceController.Properties;
     using GarriVel.GraphicsAmplifier.ServiceController.Views.Xaml;
+    using CommonTools.Classes;
     using CommonTools.Classes.GarriVel.Tools;
     using Microsoft.Win32;
 

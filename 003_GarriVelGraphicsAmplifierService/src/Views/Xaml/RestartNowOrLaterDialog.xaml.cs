@@ -22,7 +22,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Views.Xaml
 		public RestartNowOrLaterDialog()
 		{
 			InitializeComponent();
-            Message = Resources.SystemDockEventRestartNeeded;
+            Message = Properties.Resources.SystemDockEventRestartNeeded;
 
 			this.imageIcon.Source = SystemIconLoader.Information;
 		}

@@ -22,7 +22,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Views.Xaml
 		public RestartShutdownDialog()
 		{
 			InitializeComponent();
-			this.Message = Resources.SystemUndockEventRestartShutdownOptionsNeeded;
+			this.Message = Properties.Resources.SystemUndockEventRestartShutdownOptionsNeeded;
 			this.imageIcon.Source = SystemIconLoader.Information;
 		}
 

@@ -28,7 +28,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Views.Xaml
 		public RestartShutdownCancelDialog()
 		{
 			InitializeComponent();
-			this.Message = Resources.SystemUndockEventRestartShutdownOptionsNeeded;
+			this.Message = Properties.Resources.SystemUndockEventRestartShutdownOptionsNeeded;
 			this.imageIcon.Source = SystemIconLoader.Information;
 		}
 
