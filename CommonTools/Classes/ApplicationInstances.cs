@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 
 namespace CommonTools.Classes
@@ -11,7 +12,23 @@ namespace CommonTools.Classes
         public static bool IsApplicationInstanceRunning(string applicationName)
         {
             int currentProcessId = Process.GetCurrentProcess().Id;
-            return Process.GetProcessesByName(applicationName).Any(process => process.Id != currentProcessId);
+            return Process.GetProcesses().Any(process => process.Id != currentProcessId && (process.ProcessName == applicationName || runsAssembly(process.Id, applicationName)));
+        }
+
+        /// <summary>
+        /// Under Mono a program runs in a process of the runtime, whose command line names the program's assembly
+        /// </summary>
+        private static bool runsAssembly(int processId, string applicationName)
+        {
+            try
+            {
+                return File.ReadAllText(Path.Combine("/proc", processId.ToString(), "cmdline")).Split('\0').Skip(1)
+                    .Any(argument => Path.GetFileNameWithoutExtension(argument) == applicationName);
+            }
+            catch (IOException)
+            {
+                return false;
+            }
         }
     }
 }
