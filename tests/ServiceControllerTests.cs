@@ -27,11 +27,12 @@ namespace GarriVel.GraphicsAmplifier.Tests
         }
 
         /// <summary>
-        /// Another instance of the program, as Mono runs it: the runtime's process with the assembly on its command line
+        /// Another instance of the program, run by Mono and held before its Main until it is killed (the runtime waits for a debugger)
         /// </summary>
         private static Process startOtherInstance()
         {
-            return Process.Start(new ProcessStartInfo("/bin/sh", "-c \"sleep 30\" " + ProgramName + ".exe") { UseShellExecute = false });
+            string holdBeforeMain = "--debugger-agent=transport=dt_socket,server=y,suspend=y,address=localhost:0 ";
+            return Process.Start(new ProcessStartInfo("mono", holdBeforeMain + typeof(Main).Assembly.Location) { UseShellExecute = false });
         }
 
         [Test]

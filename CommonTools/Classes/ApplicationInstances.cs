@@ -16,14 +16,15 @@ namespace CommonTools.Classes
         }
 
         /// <summary>
-        /// Under Mono a program runs in a process of the runtime, whose command line names the program's assembly
+        /// Under Mono a program runs in a process of the runtime, whose command line names the runtime, then the program's assembly
         /// </summary>
         private static bool runsAssembly(int processId, string applicationName)
         {
             try
             {
-                return File.ReadAllText(Path.Combine("/proc", processId.ToString(), "cmdline")).Split('\0').Skip(1)
-                    .Any(argument => Path.GetFileNameWithoutExtension(argument) == applicationName);
+                string[] arguments = File.ReadAllText(Path.Combine("/proc", processId.ToString(), "cmdline")).Split('\0');
+                string assembly = arguments.Skip(1).FirstOrDefault(argument => !argument.StartsWith("-"));
+                return Path.GetFileName(arguments[0]).StartsWith("mono") && Path.GetFileNameWithoutExtension(assembly) == applicationName;
             }
             catch (IOException)
             {
