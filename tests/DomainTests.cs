@@ -62,5 +62,32 @@ namespace GarriVel.GraphicsAmplifier.Tests
                 File.Delete(GraphicsAmplifierDevice.StateFile);
             }
         }
+        [Test]
+        public void EachRawInputOfTheDeviceRaisesItsEventOnce()
+        {
+            var hotKeyController = GarriVel.GraphicsAmplifier.Domain.Classes.Factories.ObjectFactory.NewGraphicsAmplifierHotKeyController(new IntPtr(1));
+            string raised = null;
+            hotKeyController.GraphicsAmplifierConnected += () => raised += "Connected";
+            hotKeyController.GraphicsAmplifierByHotKeyDisconnected += () => raised += "HotKeyUndock";
+            hotKeyController.GraphicsAmplifierByButtonDisconnected += () => raised += "ButtonUndock";
+            hotKeyController.GraphicsAmplifierSurpriseDisconnected += () => raised += "SurpriseRemoval";
+            hotKeyController.Start();
+            Assert.IsTrue(hotKeyController.Started);
+            try
+            {
+                foreach (var input in new[] { "Connected", "HotKeyUndock", "ButtonUndock", "SurpriseRemoval" })
+                {
+                    raised = null;
+                    File.WriteAllLines(GraphicsAmplifierDevice.StateFile, new[] { "Input=" + input });
+                    hotKeyController.ProcessRawInput(IntPtr.Zero);
+                    hotKeyController.ProcessRawInput(IntPtr.Zero);
+                    Assert.AreEqual(input, raised);
+                }
+            }
+            finally
+            {
+                File.Delete(GraphicsAmplifierDevice.StateFile);
+            }
+        }
     }
 }
