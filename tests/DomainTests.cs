@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using GarriVel.GraphicsAmplifier.Domain.Classes;
+using GarriVel.GraphicsAmplifier.Domain.Classes.Factories;
 using GarriVel.GraphicsAmplifier.Domain.Classes.Helpers;
 using GarriVel.GraphicsAmplifier.Domain.Enums;
 using Microsoft.Win32;
@@ -62,10 +63,11 @@ namespace GarriVel.GraphicsAmplifier.Tests
                 File.Delete(GraphicsAmplifierDevice.StateFile);
             }
         }
+
         [Test]
         public void EachRawInputOfTheDeviceRaisesItsEventOnce()
         {
-            var hotKeyController = GarriVel.GraphicsAmplifier.Domain.Classes.Factories.ObjectFactory.NewGraphicsAmplifierHotKeyController(new IntPtr(1));
+            var hotKeyController = ObjectFactory.NewGraphicsAmplifierHotKeyController(new IntPtr(1));
             string raised = null;
             hotKeyController.GraphicsAmplifierConnected += () => raised += "Connected";
             hotKeyController.GraphicsAmplifierByHotKeyDisconnected += () => raised += "HotKeyUndock";
