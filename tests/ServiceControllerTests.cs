@@ -74,7 +74,7 @@ namespace GarriVel.GraphicsAmplifier.Tests
         }
 
         [Test]
-        public void AutomaticLaunchIsSetOnlyByTheA([Values("/a", "/b")] string argument)
+        public void AutomaticLaunchIsSetOnlyBySlashA([Values("/a", "/b")] string argument)
         {
             Exception loadError = null;
             ThreadExceptionEventHandler onError = (sender, e) => loadError = e.Exception;
