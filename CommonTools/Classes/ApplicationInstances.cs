@@ -12,19 +12,20 @@ namespace CommonTools.Classes
         public static bool IsApplicationInstanceRunning(string applicationName)
         {
             int currentProcessId = Process.GetCurrentProcess().Id;
-            return Process.GetProcesses().Any(process => process.Id != currentProcessId && (process.ProcessName == applicationName || runsAssembly(process.Id, applicationName)));
+            return Process.GetProcesses().Any(process => process.Id != currentProcessId
+                && (process.ProcessName == applicationName || (process.ProcessName.StartsWith("mono") && runsAssembly(process.Id, applicationName))));
         }
 
         /// <summary>
-        /// Under Mono a program runs in a process of the runtime, whose command line names the runtime, then the program's assembly
+        /// Under Mono a program runs in a process of the runtime, whose command line names the program's assembly after the runtime's options
         /// </summary>
         private static bool runsAssembly(int processId, string applicationName)
         {
             try
             {
-                string[] arguments = File.ReadAllText(Path.Combine("/proc", processId.ToString(), "cmdline")).Split('\0');
-                string assembly = arguments.Skip(1).FirstOrDefault(argument => !argument.StartsWith("-"));
-                return Path.GetFileName(arguments[0]).StartsWith("mono") && Path.GetFileNameWithoutExtension(assembly) == applicationName;
+                string assembly = File.ReadAllText(Path.Combine("/proc", processId.ToString(), "cmdline")).Split('\0')
+                    .Skip(1).FirstOrDefault(argument => !argument.StartsWith("-"));
+                return Path.GetFileNameWithoutExtension(assembly) == applicationName;
             }
             catch (IOException)
             {
