@@ -29,7 +29,7 @@ namespace GarriVel.GraphicsAmplifier.RemotingService {
             
             BinaryServerFormatterSinkProvider formatterProvider = new BinaryServerFormatterSinkProvider() { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low };
             
-            Hashtable channelProperties = new Hashtable(){ { "port", 45551 }, { "name", string.Format("RemotingService_{0}", DateTime.Now.Ticks)}, {"typeFilterLevel", System.Runtime.Serialization.Formatters.TypeFilterLevel.Low } , {"rejectRemoteRequests",true}};
+            Hashtable channelProperties = new Hashtable(){ { "port", 45551 }, { "name", string.Format("RemotingService_{0}", DateTime.Now.Ticks)}, {"typeFilterLevel", System.Runtime.Serialization.Formatters.TypeFilterLevel.Low } , {"rejectRemoteRequests",true}, {"secure",true}, {"authorizationModule",typeof(LocalUserAuthorization).AssemblyQualifiedName}};
             
             server = new TcpServerChannel(channelProperties, formatterProvider);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 
@@ -19,7 +20,7 @@ namespace GarriVel.GraphicsAmplifier.Domain.Classes
             {
                 if (ChannelServices.GetChannel("tcp") == null)
                 {
-                    ChannelServices.RegisterChannel(new TcpClientChannel(), false);
+                    ChannelServices.RegisterChannel(new TcpClientChannel(new Hashtable { { "secure", true } }, null), false);
                 }
             }
 
