@@ -40,13 +40,17 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
         }
 
         /// <summary>
-        /// Retrieve automatic update process
+        /// Retrieve automatic update process, built at first use from the flags above
         /// </summary>
         public UpgradeProcess AutoUpdateProcess
         {
-            get;
-            private set;
+            get
+            {
+                return autoUpdateProcess ?? (autoUpdateProcess = NewAutoUpdateProcess());
+            }
         }
+
+        private UpgradeProcess autoUpdateProcess;
 
         private readonly string destPath = Path.GetTempPath();
 
@@ -59,7 +63,6 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
         /// </summary>
         public ApplicationUpdateController()
         {
-            AutoUpdateProcess = NewAutoUpdateProcess();
         }
 
         #endregion

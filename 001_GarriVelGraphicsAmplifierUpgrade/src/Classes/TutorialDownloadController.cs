@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using CommonTools.Classes.GarriVel.Tools;
 using GarriVel.GraphicsAmplifier.UpgradeService.Properties;
 
 namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
@@ -46,6 +47,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
 
             if (string.IsNullOrEmpty(fileName))
             {
+                MsgBox.Show(Resources.ApplicationName, Resources.TutorialDownloadProcessFailed, MsgBoxIcon.Warning);
                 return;
             }
 

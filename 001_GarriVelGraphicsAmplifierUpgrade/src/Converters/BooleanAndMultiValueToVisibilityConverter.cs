@@ -13,7 +13,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Converters
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var result = values.Cast<Boolean>().Aggregate(true, (current, val) => current && val);
+            var result = values.Aggregate(true, (current, val) => current && val is Boolean && (Boolean)val);
 
             if (result)
             {

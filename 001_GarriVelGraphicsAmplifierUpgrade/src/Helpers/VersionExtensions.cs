@@ -20,7 +20,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Helpers
             {
                 return "0.0.0";
             }
-            return string.Format("{0}.{1}.{2}", value.Major, value.Minor, value.Build);
+            return string.Format("{0}.{1}.{2}", value.Major, value.Minor, Math.Max(value.Build, 0));
         }
 
         /// <summary>

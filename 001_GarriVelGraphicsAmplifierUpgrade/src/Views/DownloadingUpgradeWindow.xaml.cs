@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
+using System.Windows.Threading;
 using CommonTools;
 using System.Threading;
 using CommonTools.Classes.GarriVel.Tools;
@@ -165,8 +166,14 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
 
         void downloadingStop()
         {
-            Thread.Sleep(1000);
-            Close();
+            buttonCancel.IsEnabled = false;
+            var closeTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            closeTimer.Tick += (s, args) =>
+            {
+                closeTimer.Stop();
+                Close();
+            };
+            closeTimer.Start();
         }
 
         void stopAllWorkerThreads()
