@@ -63,10 +63,21 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Views.Xaml
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);
+            if (this.timer.Enabled)
+            {
+                return;
+            }
+
             this.MessageFormatted = string.Format(this.Message, this.TimeoutSeconds);
             this.timeoutCounter = this.TimeoutSeconds;
             this.timer.Elapsed += this.timer_Elapsed;
             this.timer.Start();
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            this.timer.Dispose();
+            base.OnClosed(e);
         }
 
         private void timer_Elapsed(object sender, ElapsedEventArgs e)
