@@ -13,6 +13,8 @@ namespace GarriVel.GraphicsAmplifier.WindowsService
 
         private IContainer components = null;
 
+        private Thread thStart;
+
         public GraphicsAmplifierWindowsService()
         {
             InitializeComponent();
@@ -20,7 +22,7 @@ namespace GarriVel.GraphicsAmplifier.WindowsService
 
         protected override void OnStart(string[] args)
         {
-            Thread thStart = new Thread(new ThreadStart(startService));
+            thStart = new Thread(new ThreadStart(startService));
             thStart.Start();
         }
 
@@ -42,6 +44,7 @@ namespace GarriVel.GraphicsAmplifier.WindowsService
 
         private void stopService()
         {
+            thStart.Join();
             if (remotingService == null)
             {
                 return;
