@@ -27,12 +27,19 @@ namespace GarriVel.GraphicsAmplifier.Tests
         }
 
         /// <summary>
-        /// Another instance of the program, run by Mono and held before its Main until it is killed (the runtime waits for a debugger)
+        /// Another instance of the program, run by Mono and held before its Main until it is killed (the runtime waits for a debugger);
+        /// returns once the runtime has replaced the started process, or after five seconds
         /// </summary>
         private static Process startOtherInstance()
         {
             string holdBeforeMain = "--debugger-agent=transport=dt_socket,server=y,suspend=y,address=localhost:0 ";
-            return Process.Start(new ProcessStartInfo("mono", holdBeforeMain + typeof(Main).Assembly.Location) { UseShellExecute = false });
+            var process = Process.Start(new ProcessStartInfo("mono", holdBeforeMain + typeof(Main).Assembly.Location) { UseShellExecute = false });
+            for (int i = 0; i < 50 && !ApplicationInstances.IsApplicationInstanceRunning(ProgramName); i++)
+            {
+                Thread.Sleep(100);
+            }
+
+            return process;
         }
 
         [Test]
