@@ -6,7 +6,7 @@ using GarriVel.GraphicsAmplifier.Domain.Classes.Factories;
 namespace GarriVel.GraphicsAmplifier.ServiceController.Views.Xaml
 {
 	/// <summary>
-	/// Interaction logic for SurpriseUndockDialog.xaml
+	/// Interaction logic for UndockWarningDialog.xaml
 	/// </summary>
 	public partial class UndockWarningDialog
 	{
