@@ -33,11 +33,11 @@ namespace GarriVel.GraphicsAmplifier.ServiceController
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 
-			var applicationController = new Main {
+			var mainForm = new Main {
 				AutomaticLaunch = automaticLaunch
 			};
 
-			Application.Run(applicationController);
+			Application.Run(mainForm);
 		}
 	}
 }

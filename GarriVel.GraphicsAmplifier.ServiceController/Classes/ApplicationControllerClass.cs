@@ -54,10 +54,10 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
             this.isWindows10 = GraphicsAmplifierPlatformFeatures.IsWindows10();
             SystemEvents.PowerModeChanged += this.systemEvents_PowerModeChanged;
 
-            this.GraphicsAmplifierHotKeyController.GraphicsAmplifierConnected += this.graphicsAmplifierEventService_GraphicsAmplifierConnected;
-            this.GraphicsAmplifierHotKeyController.GraphicsAmplifierByHotKeyDisconnected += this.graphicsAmplifierEventService_GraphicsAmplifierByHotKeyDisconnected;
-            this.GraphicsAmplifierHotKeyController.GraphicsAmplifierByButtonDisconnected += this.graphicsAmplifierEventService_GraphicsAmplifierByButtonDisconnected;
-            this.GraphicsAmplifierHotKeyController.GraphicsAmplifierSurpriseDisconnected += this.graphicsAmplifierEventService_GraphicsAmplifierSurpriseDisconnected;
+            this.GraphicsAmplifierHotKeyController.GraphicsAmplifierConnected += this.graphicsAmplifierHotKeyController_GraphicsAmplifierConnected;
+            this.GraphicsAmplifierHotKeyController.GraphicsAmplifierByHotKeyDisconnected += this.graphicsAmplifierHotKeyController_GraphicsAmplifierByHotKeyDisconnected;
+            this.GraphicsAmplifierHotKeyController.GraphicsAmplifierByButtonDisconnected += this.graphicsAmplifierHotKeyController_GraphicsAmplifierByButtonDisconnected;
+            this.GraphicsAmplifierHotKeyController.GraphicsAmplifierSurpriseDisconnected += this.graphicsAmplifierHotKeyController_GraphicsAmplifierSurpriseDisconnected;
             this.GraphicsAmplifierHotKeyController.Start();
 
             this.GraphicsAmplifierBIOSProvider.RefreshDockingReport();
@@ -229,7 +229,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
         {
         }
 
-        private void graphicsAmplifierEventService_GraphicsAmplifierConnected()
+        private void graphicsAmplifierHotKeyController_GraphicsAmplifierConnected()
         {
             this.GraphicsAmplifierBIOSProvider.RefreshDockingReport();
 
@@ -252,7 +252,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
             }
         }
 
-        private void graphicsAmplifierEventService_GraphicsAmplifierByHotKeyDisconnected()
+        private void graphicsAmplifierHotKeyController_GraphicsAmplifierByHotKeyDisconnected()
         {
             this.log("GraphicsAmplifierServiceController: GraphicsAmplifier By Fn+F1 Disconnected Received");
             if (this.isDesktopSystem)
@@ -268,7 +268,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
             }
         }
 
-        private void graphicsAmplifierEventService_GraphicsAmplifierByButtonDisconnected()
+        private void graphicsAmplifierHotKeyController_GraphicsAmplifierByButtonDisconnected()
         {
             this.log("GraphicsAmplifierServiceController: GraphicsAmplifier By Button Disconnected Received");
             if (this.GraphicsAmplifierBIOSProvider.IsConnected && this.GraphicsAmplifierBIOSProvider.IsPresent && this.GraphicsAmplifierBIOSProvider.IsCardTypeSupported)
@@ -294,7 +294,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
             }
         }
 
-        private void graphicsAmplifierEventService_GraphicsAmplifierSurpriseDisconnected()
+        private void graphicsAmplifierHotKeyController_GraphicsAmplifierSurpriseDisconnected()
         {
             this.log("GraphicsAmplifierServiceController: GraphicsAmplifier Surprise Disconnected Received");
             this.launchRestartShutdownProcess(false);

@@ -25,7 +25,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
         {
             public ACLineStatus LineStatus;
 
-            public BatteryFlag flgBattery;
+            public BatteryFlag BatteryFlag;
 
             public byte BatteryLifePercent;
 

@@ -1,7 +1,7 @@
 namespace GarriVel.GraphicsAmplifier.ServiceController.Classes.Factories
 {
     using System;
-    using DA = GarriVel.GraphicsAmplifier.Domain.Classes.Factories.ObjectFactory;
+    using DomainObjectFactory = GarriVel.GraphicsAmplifier.Domain.Classes.Factories.ObjectFactory;
     using GarriVel.GraphicsAmplifier.Domain.Classes.Helpers;
 
     // Default interface implementations
@@ -9,14 +9,14 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes.Factories
     {
         public static ApplicationController NewApplicationControllerClass(IntPtr handle, bool automaticLaunch)
         {
-            var a = new ApplicationControllerClass();
-            a.GraphicsAmplifierHotKeyController = DA.NewGraphicsAmplifierHotKeyController(handle);
-            a.GraphicsAmplifierBIOSProvider = DA.NewGraphicsAmplifierBIOSProvider();
-            a.GraphicsAmplifierEventManager = DA.NewGraphicsAmplifierEventManager();
-            a.GraphicsAmplifierRegistryHelper = new GraphicsAmplifierRegistryHelper();
-            a.WindowHandle = handle;
-            a.AutomaticLaunch = automaticLaunch;
-            return a;
+            var applicationController = new ApplicationControllerClass();
+            applicationController.GraphicsAmplifierHotKeyController = DomainObjectFactory.NewGraphicsAmplifierHotKeyController(handle);
+            applicationController.GraphicsAmplifierBIOSProvider = DomainObjectFactory.NewGraphicsAmplifierBIOSProvider();
+            applicationController.GraphicsAmplifierEventManager = DomainObjectFactory.NewGraphicsAmplifierEventManager();
+            applicationController.GraphicsAmplifierRegistryHelper = new GraphicsAmplifierRegistryHelper();
+            applicationController.WindowHandle = handle;
+            applicationController.AutomaticLaunch = automaticLaunch;
+            return applicationController;
         }
     }
 }
