@@ -3,7 +3,9 @@ using System.Collections;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
 
+using GarriVel.GraphicsAmplifier.Domain.Classes;
 using GarriVel.GraphicsAmplifier.Domain.Classes.Helpers;
 
 namespace GarriVel.GraphicsAmplifier.RemotingService {
@@ -27,9 +29,9 @@ namespace GarriVel.GraphicsAmplifier.RemotingService {
                 return;
             }
             
-            BinaryServerFormatterSinkProvider formatterProvider = new BinaryServerFormatterSinkProvider() { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low };
+            BinaryServerFormatterSinkProvider formatterProvider = new BinaryServerFormatterSinkProvider() { TypeFilterLevel = TypeFilterLevel.Low };
             
-            Hashtable channelProperties = new Hashtable(){ { "port", 45551 }, { "name", string.Format("RemotingService_{0}", DateTime.Now.Ticks)}, {"typeFilterLevel", System.Runtime.Serialization.Formatters.TypeFilterLevel.Low } , {"rejectRemoteRequests",true}, {"secure",true}, {"authorizationModule",typeof(LocalUserAuthorization).AssemblyQualifiedName}};
+            Hashtable channelProperties = new Hashtable(){ { "port", 45551 }, { "name", string.Format("RemotingService_{0}", DateTime.Now.Ticks)}, {"typeFilterLevel", TypeFilterLevel.Low } , {"rejectRemoteRequests",true}, {"secure",true}, {"authorizationModule",typeof(LocalUserAuthorization).AssemblyQualifiedName}};
             
             server = new TcpServerChannel(channelProperties, formatterProvider);
 
@@ -51,7 +53,7 @@ namespace GarriVel.GraphicsAmplifier.RemotingService {
         
         private void initiateBIOSSupportAPIHosting() {
             try {
-                RemotingConfiguration.RegisterWellKnownServiceType(typeof(GarriVel.GraphicsAmplifier.Domain.Classes.GraphicsAmplifierBiosSupportAPIWrapper), "GraphicsAmplifierBiosSupportAPIWrapper_Echo_SERVER", WellKnownObjectMode.Singleton);    
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(GraphicsAmplifierBiosSupportAPIWrapper), "GraphicsAmplifierBiosSupportAPIWrapper_Echo_SERVER", WellKnownObjectMode.Singleton);    
             } catch(Exception) {
             }
         }

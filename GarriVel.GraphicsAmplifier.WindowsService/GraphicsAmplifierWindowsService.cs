@@ -22,13 +22,13 @@ namespace GarriVel.GraphicsAmplifier.WindowsService
 
         protected override void OnStart(string[] args)
         {
-            thStart = new Thread(new ThreadStart(startService));
+            thStart = new Thread(startService);
             thStart.Start();
         }
 
         protected override void OnStop()
         {       
-            Thread thStop = new Thread(new ThreadStart(stopService));
+            Thread thStop = new Thread(stopService);
             thStop.Start();
         }
 

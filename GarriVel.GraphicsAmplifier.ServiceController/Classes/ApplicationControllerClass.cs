@@ -133,9 +133,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
 
         private void setupGraphicsAmplifierRegistryEntries()
         {
-            string commandLine;
-
-            commandLine = string.Format("\"{0}\" /a", Assembly.GetExecutingAssembly().Location);
+            var commandLine = string.Format("\"{0}\" /a", Assembly.GetExecutingAssembly().Location);
             this.GraphicsAmplifierRegistryHelper.SetupGraphicsAmplifierWindowsLaunch(commandLine);
         }
 
@@ -195,14 +193,14 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
         private void launchThreadUndockWarningDialog()
         {
             var dialog = new UndockWarningDialog();
-            dialog.Message = Properties.Resources.GraphicsAmplifierSurpriseDisconnectedWarningMessage;
+            dialog.Message = Resources.GraphicsAmplifierSurpriseDisconnectedWarningMessage;
             dialog.ShowDialog();
         }
 
         private void launchThreadDisconnectingGraphicsAmplifierDialog()
         {
             var dialog = new TimeoutDialog();
-            dialog.Message = Properties.Resources.DisconnectingCalderaMessage;
+            dialog.Message = Resources.DisconnectingCalderaMessage;
             dialog.TimeoutSeconds = 3;
             dialog.ShowDialog();
         }
@@ -210,7 +208,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
         private void launchThreadGraphicsAmplifierSurpriseDisconnectedDialog()
         {
             var dialog = new TimeoutDialog();
-            dialog.Message = Properties.Resources.GraphicsAmplifierSurpriseDisconnectedMessage;
+            dialog.Message = Resources.GraphicsAmplifierSurpriseDisconnectedMessage;
             dialog.TimeoutSeconds = 2;
             dialog.ShowDialog();
         }
@@ -304,7 +302,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
         {
             if (e.Mode == PowerModes.Resume)
             {
-                System.Threading.Thread.Sleep(2000);
+                Thread.Sleep(2000);
                 bool graphicsAmplifierChanged = this.GraphicsAmplifierBIOSProvider.IsGraphicsAmplifierConnectionStatusChanged();
 
                 this.log("GraphicsAmplifierServiceController: SystemEvents PowerModeChanged IsGraphicsAmplifierConnectionStatusChanged: " + graphicsAmplifierChanged);
@@ -341,7 +339,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
             {
                 using (var file = new System.IO.StreamWriter("c:\\temp\\t.txt", true))
                 {
-                    file.WriteLine(System.DateTime.Now + ": " + msg);
+                    file.WriteLine(DateTime.Now + ": " + msg);
                 }
             }
             catch

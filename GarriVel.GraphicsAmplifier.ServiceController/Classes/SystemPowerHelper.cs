@@ -9,7 +9,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
             Offline = 0,
             Online = 1,
             Unknown = 255
-        } ;
+        }
 
         private enum BatteryFlag : byte
         {
@@ -19,7 +19,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
             Charging = 8,
             NoSystemBattery = 128,
             Unknown = 255
-        } ;
+        }
 
         private struct SystemPowerStatus
         {
@@ -41,7 +41,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Classes
 
         public static bool IsACPowerPluggedIn()
         {
-            var status = new SystemPowerStatus();
+            SystemPowerStatus status;
             GetSystemPowerStatus(out status);
             return status.LineStatus == ACLineStatus.Online;
         }

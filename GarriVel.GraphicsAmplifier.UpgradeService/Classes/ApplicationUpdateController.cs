@@ -4,7 +4,6 @@ using System.IO;
 using System.Threading;
 using GarriVel.GraphicsAmplifier.UpgradeService.Properties;
 using CommonTools.Classes;
-using Process = System.Diagnostics.Process;
 
 namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
 {
@@ -83,9 +82,8 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
         /// <returns></returns>
         public UpgradeProcess NewAutoUpdateProcess()
         {
-            var applicationUpdateInfos = ObjectFactory.FindAvailableApplicationUpdateInfos(); ;
-            var result = ObjectFactory.NewAutoUpgradeProcess(applicationUpdateInfos, destPath, AlwaysCheckUpdates, IsViewVisible, IsOptionsVisible);            
-            return result;
+            var applicationUpdateInfos = ObjectFactory.FindAvailableApplicationUpdateInfos();
+            return ObjectFactory.NewAutoUpgradeProcess(applicationUpdateInfos, destPath, AlwaysCheckUpdates, IsViewVisible, IsOptionsVisible);
         }
 
         /// <summary>
@@ -94,9 +92,8 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
         /// <returns></returns>
         public bool IsAvailableUpdate()
         {
-            var result = (AutoUpdateProcess.AlwaysCheckUpdates
+            return (AutoUpdateProcess.AlwaysCheckUpdates
                  || AutoUpdateProcess.IsTimeToCheckNewVersion) && AutoUpdateProcess.ExistsNewVersion;
-            return result;
         }
 
         /// <summary>
@@ -125,7 +122,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
                 CreateNoWindow = false,
                 WindowStyle = ProcessWindowStyle.Minimized
             };
-            System.Diagnostics.Process.Start(info);
+            Process.Start(info);
         }
 
         /// <summary>
@@ -135,8 +132,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
         /// <returns></returns>
         public bool UpdateWasDownloaded(string downloadedFile)
         {
-            var result = !String.IsNullOrEmpty(downloadedFile) && File.Exists(downloadedFile);
-            return result;
+            return !String.IsNullOrEmpty(downloadedFile) && File.Exists(downloadedFile);
         }
 
         #endregion

@@ -106,10 +106,8 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
         {
             get
             {
-                var list = ApplicationUpdateInfos;
-                UpdateVersionService.HasNewVersion(list);
-                var result = list.ToList().Exists(x => x.UpdateVersionServiceStatus == UpdateVersionServiceStatus.NewVersionFound);
-                return result;
+                UpdateVersionService.HasNewVersion(ApplicationUpdateInfos);
+                return ApplicationUpdateInfos.Any(x => x.UpdateVersionServiceStatus == UpdateVersionServiceStatus.NewVersionFound);
             }
         }
 

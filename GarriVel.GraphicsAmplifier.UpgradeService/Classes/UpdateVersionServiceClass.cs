@@ -106,12 +106,10 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
         {
             if (!IsViewVisible)
             {
-                var doWorkEventArgs = new DoWorkEventArgs(applicationUpdateInfos);
-                WebServiceCallWork(null, doWorkEventArgs);
+                WebServiceCallWork(null, new DoWorkEventArgs(applicationUpdateInfos));
                 return;
             }
 
-            var args = new DoWorkEventArgs(applicationUpdateInfos);
             var work = new BackgroundWorker { WorkerSupportsCancellation = true };
             work.DoWork += WebServiceCallWork;
 
@@ -137,7 +135,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
                     }
                 };
 
-            work.RunWorkerAsync(args.Argument);
+            work.RunWorkerAsync(applicationUpdateInfos);
             ShowView();
         }
 

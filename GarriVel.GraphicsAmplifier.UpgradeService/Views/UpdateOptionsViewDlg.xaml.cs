@@ -65,7 +65,7 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Views
     {
       get
       {
-        if(radioButtonTurnUpdatesOff.IsChecked != null && ((bool)radioButtonTurnUpdatesOff.IsChecked))
+        if(radioButtonTurnUpdatesOff.IsChecked == true)
         {
           return defaultDaysToNotify;
         }

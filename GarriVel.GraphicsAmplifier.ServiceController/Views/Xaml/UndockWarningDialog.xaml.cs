@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 
+using CommonTools.Classes;
 using GarriVel.GraphicsAmplifier.Domain.Classes.Factories;
 
 namespace GarriVel.GraphicsAmplifier.ServiceController.Views.Xaml
@@ -20,7 +21,7 @@ namespace GarriVel.GraphicsAmplifier.ServiceController.Views.Xaml
         public UndockWarningDialog()
 		{
 			InitializeComponent();
-            this.imageIcon.Source = CommonTools.Classes.SystemIconLoader.Information;
+            this.imageIcon.Source = SystemIconLoader.Information;
 		}
 
 		public void Refresh()
