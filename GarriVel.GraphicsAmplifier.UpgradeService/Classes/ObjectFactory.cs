@@ -93,6 +93,8 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
       };
     }
 
+    #endregion
+
     public static UpdateController NewApplicationUpdateController(bool alwaysCheckUpdates, bool isViewVisible, bool isOptionsVisible)
     {
       return new ApplicationUpdateController
@@ -140,5 +142,4 @@ namespace GarriVel.GraphicsAmplifier.UpgradeService.Classes
       return updateInfos;
     }
   }
-  #endregion
 }
